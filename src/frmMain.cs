@@ -143,7 +143,7 @@ namespace TurnoffMaster
 
 		private void exitToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			Application.Exit();
+			Close();
 		}
 
 		private void executeToolStripMenuItem_Click(object sender, System.EventArgs e)
@@ -344,6 +344,7 @@ namespace TurnoffMaster
 			rk.SetValue("Warning", chkShowWarning.Checked);
 			rk.SetValue("WarningTime", nudWarning.Value);
 			rk.SetValue("NoWakeup", chkDisableWakeup.Checked);
+			rk.Close();
 		}
 
 	    public void LoadSettings()
