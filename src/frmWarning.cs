@@ -61,7 +61,6 @@ namespace TurnoffMaster
 			this.lblWarning.Location = new System.Drawing.Point(12, 12);
 			this.lblWarning.Name = "lblWarning";
 			this.lblWarning.Size = new System.Drawing.Size(320, 80);
-			this.lblWarning.Text = "";
 			// 
 			// btnCancel
 			// 
