@@ -85,6 +85,7 @@ namespace TurnoffMaster
 				// The Running value is cleared before the session ends, because nothing after the
 				// shutdown call can be relied on to run.
 				rk1.SetValue("Running", false);
+				rk1.Close();
 				
 				ManagementClass mc = new ManagementClass("Win32_OperatingSystem");
 				// Win32Shutdown needs the shutdown privilege enabled on the WMI connection, or the
@@ -121,7 +122,11 @@ namespace TurnoffMaster
 				foreach (ManagementObject mo in mc.GetInstances())
 				{
 					mo.InvokeMethod("Win32Shutdown", methodParams, null);
+					mo.Dispose();
 				}
+
+				methodParams.Dispose();
+				mc.Dispose();
 			}
 			else
 			{
@@ -167,7 +172,8 @@ namespace TurnoffMaster
 					TimeToExecute = System.DateTime.Now.AddHours(System.Convert.ToDouble(nudHours.Value));
 					TimeToExecute = TimeToExecute.AddMinutes(System.Convert.ToDouble(nudMinutes.Value));
 
-					Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true).DeleteValue("TurnOffMaster", false);
+					using (RegistryKey rk = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true))
+						rk.DeleteValue("TurnOffMaster", false);
 				}
 				else if (rdoAt.Checked)
 				{
@@ -179,7 +185,8 @@ namespace TurnoffMaster
 					}
 
 					TimeToExecute = dtpOnce.Value;
-					Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true).DeleteValue("TurnOffMaster", false);
+					using (RegistryKey rk = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true))
+						rk.DeleteValue("TurnOffMaster", false);
 				}
 				else if (rdoDailyAt.Checked)
 				{
@@ -201,6 +208,7 @@ namespace TurnoffMaster
 					// other modes and cancelling remove the entry, and DeleteValue with false does
 					// not throw when it is absent.
 					rk.SetValue("TurnOffMaster", Application.ExecutablePath + " /daily");
+					rk.Close();
 				}
 
 				grpAction.Enabled = false;
@@ -218,7 +226,8 @@ namespace TurnoffMaster
 				tmrExecute.Enabled = false;
 				stbStatus.Text = "Ready";
 
-				Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true).DeleteValue("TurnOffMaster", false);
+				using (RegistryKey rk = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true))
+					rk.DeleteValue("TurnOffMaster", false);
 			}
 
 			tsbExecute.ToolTipText = executeToolStripMenuItem.Text.Replace("&", "");
@@ -392,6 +401,7 @@ namespace TurnoffMaster
 				chkShowWarning.Checked = Convert.ToBoolean(rk.GetValue("Warning", true));
 				nudWarning.Value = Convert.ToInt16(rk.GetValue("WarningTime", 1));
 				chkDisableWakeup.Checked  = Convert.ToBoolean(rk.GetValue("NoWakeup", false));
+				rk.Close();
 				
 			}
 			else

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace System.Management
 {
-	public class ManagementBaseObject
+	public class ManagementBaseObject : System.ComponentModel.Component
 	{
 		#region "Members"
 		protected string ClassName;
