@@ -96,25 +96,25 @@ namespace TurnoffMaster
 				
 				// These are the WMI Win32Shutdown flags: 0 logs off, 2 reboots, 8 powers off, and
 				// adding 4 forces applications to close.
-				int w32s = 0; 
+				int flags = 0; 
 
 				if(cboAction.SelectedItem.ToString() == "Shut down")
 				{
-					w32s = 8; 
+					flags = 8; 
 				}
 				else if (cboAction.SelectedItem.ToString()  == "Restart")
 				{
-					w32s = 2; 
+					flags = 2; 
 				}
 				else if(cboAction.SelectedItem.ToString()  == "Log off")
 				{
-					w32s = 0;
+					flags = 0;
 				}
 
 				if(chkForceShutdown.Checked)
-					w32s += 4;
+					flags += 4;
 
-				methodParams["Flags"] = w32s;
+				methodParams["Flags"] = flags;
 				methodParams["Reserved"] = "0";
 
 				// Win32_OperatingSystem has one instance for the running system, so the method is
