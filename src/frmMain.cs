@@ -80,12 +80,12 @@ namespace TurnoffMaster
 			if (cboAction.SelectedItem.ToString() == "Shut down" || cboAction.SelectedItem.ToString() == "Restart"
 				|| cboAction.SelectedItem.ToString() == "Log off")
 			{
-				RegistryKey rk1 = Registry.CurrentUser.CreateSubKey(ApplicationKey);
+				RegistryKey rk = Registry.CurrentUser.CreateSubKey(ApplicationKey);
 
 				// The Running value is cleared before the session ends, because nothing after the
 				// shutdown call can be relied on to run.
-				rk1.SetValue("Running", false);
-				rk1.Close();
+				rk.SetValue("Running", false);
+				rk.Close();
 				
 				ManagementClass mc = new ManagementClass("Win32_OperatingSystem");
 				// Win32Shutdown needs the shutdown privilege enabled on the WMI connection, or the
